@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is static: one test at a time.
@@ -25,12 +24,10 @@ public class GameTests
         return output;
     }
 
-    static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
-
-    string StartLevel(int level)
+    void StartLevel(int level)
     {
         PlayerPrefs.SetInt("UnLockLevel", level);
-        return Play("wait 2", "play", "select", "level" + level);
+        Play("wait 2", "play", "select", "level" + level);
     }
 
     [Fact]
@@ -191,7 +188,7 @@ public class GameTests
     {
         StartLevel(0);
         var output = Play("ok", "hit car0 box1", "wait 60");
-        Assert.Equal(1, Count(output, "ad: video"));
+        Assert.Single(Regex.Matches(output, "ad: video"));
         Assert.Contains("time=0, scoreForComplete=5", output);
         Assert.Contains("earningForComplete=5", output);
         Assert.Equal(105, PlayerPrefs.GetInt("TotalEarning"));
