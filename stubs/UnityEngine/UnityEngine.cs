@@ -83,12 +83,11 @@ namespace UnityEngine
                 b.awake = true;
                 Call(b, "Awake");
             }
-            foreach (var b in Behaviours().Where(b => !b.started))
-                if (b.isActiveAndEnabled)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            foreach (var b in Behaviours().Where(b => !b.started && b.isActiveAndEnabled))
+            {
+                b.started = true;
+                Call(b, "Start");
+            }
         }
 
         internal static void Call(object target, string method, params object[] args)
