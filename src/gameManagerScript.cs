@@ -135,13 +135,13 @@ public class gameManagerScript : MonoBehaviour {
 
                 pausePanel.SetActive(true);
                 Time.timeScale = 0;
-                // Pausing also silences all audio at the listener; resume lifts that again.
+                // Pausing also silences all audio at the listener; resume lifts that unless sound is muted.
                 AudioListener.pause = true;
                 break;
             case "resume":
                 Time.timeScale = 1;
                 pausePanel.SetActive(false);
-                AudioListener.pause = false;
+                AudioListener.pause = PlayerPrefs.GetInt("Sound") == 0;
                 break;
             case "home":
 

@@ -251,6 +251,11 @@ public class GameTests
         Assert.Contains("ad: video", output);
         Assert.Contains("time=60", output);
         Assert.Equal(2, PlayerPrefs.GetInt("SelectedLevel"));
+
+        // A muted player stays muted after resume.
+        PlayerPrefs.SetInt("Sound", 0);
+        Play("ok", "pause", "resume");
+        Assert.True(AudioListener.pause);
     }
 
     [Fact]
