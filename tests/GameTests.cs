@@ -238,6 +238,10 @@ public class GameTests
         Assert.Contains("time=60", Play("wait 2"));
         Assert.Contains("time=58", Play("resume", "wait 2"));
         Assert.False(AudioListener.pause);
+        // A muted player stays muted after resume.
+        PlayerPrefs.SetInt("Sound", 0);
+        Play("pause", "resume");
+        Assert.True(AudioListener.pause);
 
         output = Play("pause", "restart");
         Assert.Contains("ad: video", output);
@@ -251,11 +255,6 @@ public class GameTests
         Assert.Contains("ad: video", output);
         Assert.Contains("time=60", output);
         Assert.Equal(2, PlayerPrefs.GetInt("SelectedLevel"));
-
-        // A muted player stays muted after resume.
-        PlayerPrefs.SetInt("Sound", 0);
-        Play("ok", "pause", "resume");
-        Assert.True(AudioListener.pause);
     }
 
     [Fact]
