@@ -11,7 +11,6 @@ using UnityEngine.UI;
 public class Host
 {
     const float frame = 1f / 64;
-    readonly List<GameObject> all = new List<GameObject>();
     readonly Dictionary<GameObject, Action> clicks = new Dictionary<GameObject, Action>();
 
     /// <summary>True after quit or Application.Quit; PlayerPrefs are saved then.</summary>
@@ -23,7 +22,7 @@ public class Host
     }
 
     /// <summary>The first object of the scene with that name, active or not.</summary>
-    public GameObject Find(string name) => all.FirstOrDefault(o => o.name == name);
+    public GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name);
 
     /// <summary>Runs one command (wait S, hit A B, quit, or a button's name), then one frame, and gives back what was printed.</summary>
     public string Run(string command)
@@ -77,7 +76,7 @@ public class Host
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         Console.WriteLine("buttons: " + string.Join(" ", Clickable().Select(b => b.name).Distinct()));
-        var texts = all.Where(o => o.activeInHierarchy && o.GetComponent<Text>() != null);
+        var texts = Engine.objects.Where(o => o.activeInHierarchy && o.GetComponent<Text>() != null);
         Console.WriteLine("texts: " + string.Join(", ", texts.Select(o => o.name + "=" + o.GetComponent<Text>().text)));
     }
 
@@ -86,7 +85,6 @@ public class Host
         var o = new GameObject(name) { tag = tag };
         o.transform.parent = parent?.transform;
         o.SetActive(active);
-        all.Add(o);
         return o;
     }
 
@@ -112,7 +110,6 @@ public class Host
 
     void NewScene()
     {
-        all.Clear();
         clicks.Clear();
     }
 

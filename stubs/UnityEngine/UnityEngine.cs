@@ -14,7 +14,8 @@ namespace UnityEngine
     {
         class Timer { public double due; public float repeat; public Action run; }
 
-        internal static readonly List<GameObject> objects = new List<GameObject>();
+        /// <summary>The live objects of the scene, in the order they were made.</summary>
+        public static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Timer> timers = new List<Timer>();
         static Dictionary<string, Action> builders;
         internal static string activeScene, pendingScene;
