@@ -111,9 +111,8 @@ public class gameManagerScript : MonoBehaviour {
 	
     // Update is called once per frame
 	void Update () {
-        bool a=true;
         // failBool makes Complete run only once after the countdown reaches zero.
-        if(time <= 0 & failBool == a)
+        if(time <= 0 & failBool)
         {
             Complete();
             failBool = false;
